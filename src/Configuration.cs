@@ -36,8 +36,8 @@ namespace WelsaTro
 
         internal List<string> MODEL = new List<string>();
         /// <summary>
-        /// This holds one List&lt;string&gt; of 11 model lines per block, and it is filled only
-        /// when APPLYMODEL is set.
+        /// This holds one List&lt;string&gt; of 11 model lines per block, the last block holding
+        /// any remaining lines, and it is filled only when APPLYMODEL is set.
         /// </summary>
         internal ArrayList padroes = new ArrayList();
         internal List<string> FILTERSTOAPLLY = new List<string>();
@@ -184,7 +184,7 @@ namespace WelsaTro
                 {
                     // The model is checked against the maximum peptide length by its count of "P"
                     // lines, not by its count of blocks. With PEPLENTH 18,24, at least 24 "P"
-                    // lines are needed, and 24 lines give 2 blocks.
+                    // lines are needed, and 24 lines give 3 blocks, the last with 2 lines.
                     if (MODEL.Count < PEPLENTH[1])
                         throw new Exception("Model configuration has less position them max peptide lenth. \n Adjust reduce PEPLENTH MAX or increase model size");
                     processMODEL();
@@ -203,13 +203,12 @@ namespace WelsaTro
         {
             List<string> temp = new List<string>();
             int i = 0;
-            // Integer division happens before the widening to double, so a trailing partial block
-            // is dropped: 25 entries give 25 / 11 = 2 blocks, and the last 3 lines never reach
-            // padroes.
-            double modelSize = MODEL.Count / 11;
+            // A trailing partial block is kept: 25 entries give 25 / 11.0 = 2.27, so 3 blocks, and
+            // the last one holds the last 3 lines.
+            double modelSize = MODEL.Count / 11.0;
             for (int j = 0; j < modelSize; j++)
             {
-                for (int k = 0; k < 11; k++)
+                for (int k = 0; k < 11 && (j * 11) + k < MODEL.Count; k++)
                 {
                     i = (j * 11) + k;
                     temp.Add(MODEL[i]);

@@ -63,20 +63,21 @@ namespace WelsaTro.Tests
         }
 
         [Fact]
-        public void ModelIsSplitIntoWholeBlocksOfElevenOnlyWhenApplied()
+        public void ModelIsSplitIntoBlocksOfElevenOnlyWhenApplied()
         {
-            string[] pLines = PLines(25);
+            string[] pLines = PLines(24);
             Configuration applied = Read(out bool boxShown, pLines.Concat(new[] { "PEPLENTH,18,24", "APPLYMODEL,1" }).ToArray());
 
             Assert.False(boxShown);
-            Assert.Equal(25, applied.MODEL.Count);
-            Assert.Equal(2, applied.padroes.Count);
+            Assert.Equal(24, applied.MODEL.Count);
+            Assert.Equal(3, applied.padroes.Count);
             Assert.Equal(pLines.Take(11), (List<string>)applied.padroes[0]);
             Assert.Equal(pLines.Skip(11).Take(11), (List<string>)applied.padroes[1]);
+            Assert.Equal(pLines.Skip(22), (List<string>)applied.padroes[2]);
 
             Configuration notApplied = Read(out boxShown, pLines);
             Assert.False(boxShown);
-            Assert.Equal(25, notApplied.MODEL.Count);
+            Assert.Equal(24, notApplied.MODEL.Count);
             Assert.Empty(notApplied.padroes);
         }
 
