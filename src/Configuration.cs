@@ -202,7 +202,6 @@ namespace WelsaTro
         private void processMODEL()
         {
             List<string> temp = new List<string>();
-            int i = 0;
             // A trailing partial block is kept: 25 entries give 25 / 11.0 = 2.27, so 3 blocks, and
             // the last one holds the last 3 lines.
             double modelSize = MODEL.Count / 11.0;
@@ -210,8 +209,7 @@ namespace WelsaTro
             {
                 for (int k = 0; k < 11 && (j * 11) + k < MODEL.Count; k++)
                 {
-                    i = (j * 11) + k;
-                    temp.Add(MODEL[i]);
+                    temp.Add(MODEL[(j * 11) + k]);
                 }
                 // Each block is added as its own list, and temp is replaced rather than cleared
                 // afterwards, so blocks already stored are not changed by later ones.
